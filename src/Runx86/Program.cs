@@ -21,20 +21,21 @@ namespace Runx86
                 return 1;
             }
 
-            string inputFilename = Path.Combine(Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location), args[0]);
+            string inputFilename = Path.GetFullPath(args[0]);
 
             var assembly = Assembly.LoadFile(inputFilename);
             Type startupType = null;
             MethodInfo method = null;
             string[] methodArgs;
+            const BindingFlags mainFlags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static;
 
             // Find assembly entry point
             foreach (var type in assembly.GetTypes())
             {
-                if (type.GetMethod("Main") != null)
+                method = type.GetMethod("Main", mainFlags, null, new[] { typeof(string[]) }, null) ?? type.GetMethod("Main", mainFlags, null, Type.EmptyTypes, null);
+                if (method != null)
                 {
                     startupType = type;
-                    method = type.GetMethod("Main");
                     break;
                 }
             }
@@ -51,7 +52,7 @@ namespace Runx86
                 methodArgs[i - 1] = args[i];
             }
 
-            var result = method.Invoke(null, new object[]{methodArgs});
+            var result = method.Invoke(null, method.GetParameters().Length == 0 ? null : new object[]{methodArgs});
 
             if (result != null)
             {

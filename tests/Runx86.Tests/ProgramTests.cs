@@ -1,3 +1,7 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using Microsoft.CSharp;
 using Xunit;
 
 namespace Runx86.Tests
@@ -16,7 +20,23 @@ namespace Runx86.Tests
         [Fact]
         public void RunsMainOfTheAssemblyWithTheRemainingArguments()
         {
-            Assert.Equal(5, Program.Main(new[] { typeof(Adder).Assembly.Location, "2", "3" }));
+            var path = typeof(Adder).Assembly.Location;
+            Assert.Equal(5, Program.Main(new[] { path, "2", "3" }));
+
+            // A relative name is found from the current directory.
+            var directory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetPathRoot(path);
+            Assert.Equal(5, Program.Main(new[] { path.Substring(Path.GetPathRoot(path).Length), "2", "3" }));
+            Environment.CurrentDirectory = directory;
+
+            // The usual private, overloaded Main, and a Main without parameters behind a type with an instance Main.
+            Assert.Equal(2, Program.Main(new[] { Compile("class P { static int Main(string[] a) { return a.Length; } static int Main(int x) { return x; } }"), "x", "y" }));
+            Assert.Equal(7, Program.Main(new[] { Compile("public class I { public int Main(string[] a) { return 1; } } class P { static int Main() { return 7; } }"), "x" }));
+        }
+
+        static string Compile(string source)
+        {
+            return new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(), source).PathToAssembly;
         }
 
         [Fact]
