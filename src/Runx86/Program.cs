@@ -52,7 +52,7 @@ namespace Runx86
                 methodArgs[i - 1] = args[i];
             }
 
-            var result = method.Invoke(null, method.GetParameters().Length == 0 ? null : new object[]{methodArgs});
+            var result = method.Invoke(null, method.GetParameters().Length == 0 ? null : new object[] { methodArgs });
 
             if (result != null)
             {
