@@ -25,8 +25,9 @@ namespace Runx86.Tests
 
             // A relative name is found from the current directory.
             var directory = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = Path.GetPathRoot(path);
-            Assert.Equal(5, Program.Main(new[] { path.Substring(Path.GetPathRoot(path).Length), "2", "3" }));
+            var root = Path.GetPathRoot(path);
+            Environment.CurrentDirectory = root;
+            Assert.Equal(5, Program.Main(new[] { path.Substring(root.Length), "2", "3" }));
             Environment.CurrentDirectory = directory;
 
             // The usual private, overloaded Main, and a Main without parameters behind a type with an instance Main.
